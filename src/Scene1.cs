@@ -1,0 +1,35 @@
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Story scene: on click it shows a black panel, waits, then loads build index 5.
+/// </summary>
+public class Scene1 : MonoBehaviour
+{
+    public GameObject PanelFadedBlack;
+
+    void Start()
+    {
+        PanelFadedBlack.SetActive(false);
+    }
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            PanelFadedBlack.SetActive(true);
+            // Each click starts another coroutine, so several clicks queue several scene loads.
+            StartCoroutine(changescene());
+        }
+    }
+    IEnumerator changescene()
+    {
+        // Scaled time, so this wait stalls while Time.timeScale is 0.
+        yield return new WaitForSeconds(3);
+        SceneManager.LoadSceneAsync(5 );
+    }
+
+}
