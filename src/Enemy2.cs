@@ -42,8 +42,8 @@ public class Enemy2 : MonoBehaviour, IMove
     /// </summary>
     public void TakeDamage(float damage)
     {
-        // isDead is never set here, so each hit during the one-second delay repeats the drops.
         if (isDead) return;
+        isDead = true;
         { animator.SetTrigger("Die"); }
         GetComponent<Collider2D>().enabled = false;
         GetComponent<Rigidbody2D>().velocity = Vector2.zero;
