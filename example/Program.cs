@@ -24,10 +24,10 @@ public static class Program
     {
         Register();
         Engine.Load(args.Length > 0 ? int.Parse(args[0]) : 0);
+        Settle();
         string line;
         while (!Engine.quit && (line = Console.ReadLine()) != null)
         {
-            Settle();
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 1 && words[0] == "click")
             {

@@ -24,7 +24,7 @@ namespace UnityEngine
         {
             Vector2 toTarget = target - current;
             float distance = toTarget.magnitude;
-            if (distance <= maxDistanceDelta || distance == 0) return target;
+            if (distance <= maxDistanceDelta) return target;
             return current + toTarget / distance * maxDistanceDelta;
         }
     }
