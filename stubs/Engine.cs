@@ -104,7 +104,7 @@ namespace UnityEngine
             }
             foreach (Routine routine in routines.ToList())
             {
-                if (routines.Contains(routine) && now + Tolerance >= routine.until) Step(routine);
+                if (now + Tolerance >= routine.until) Step(routine);
             }
             foreach ((GameObject go, double due) in doomed.ToList())
             {
@@ -123,6 +123,11 @@ namespace UnityEngine
             behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 ?.Invoke(behaviour, args);
 
+        static void SendAll(GameObject go, string message, params object[] args)
+        {
+            foreach (MonoBehaviour behaviour in go.components.OfType<MonoBehaviour>().ToList()) Send(behaviour, message, args);
+        }
+
         internal static List<Collider2D> Colliders() =>
             objects.Where(Present).Select(go => go.GetComponent<Collider2D>()).Where(c => c != null && c.enabled).ToList();
 
@@ -139,8 +144,8 @@ namespace UnityEngine
                     if (Vector2.Distance(a.transform.position, b.transform.position) >= a.radius + b.radius) continue;
                     overlapping.Add((a, b));
                     if (touching.Contains((a, b))) continue;
-                    foreach (MonoBehaviour behaviour in a.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(behaviour, "OnTriggerEnter2D", b);
-                    foreach (MonoBehaviour behaviour in b.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(behaviour, "OnTriggerEnter2D", a);
+                    SendAll(a.gameObject, "OnTriggerEnter2D", b);
+                    SendAll(b.gameObject, "OnTriggerEnter2D", a);
                 }
             }
             touching = overlapping;
@@ -172,7 +177,7 @@ namespace UnityEngine
             objects.Remove(go);
             doomed.Remove(go);
             routines.RemoveAll(routine => routine.owner.gameObject == go);
-            foreach (MonoBehaviour behaviour in go.components.OfType<MonoBehaviour>().ToList()) Send(behaviour, "OnDestroy");
+            SendAll(go, "OnDestroy");
         }
 
         /// <summary>
