@@ -100,6 +100,8 @@ public class Enemy1 : MonoBehaviour
        
     void Update()
     {
+        // A dead enemy stays still through its one-second death delay.
+        if (isDead) return;
         // Every switchInterval seconds the enemy swaps between chase and wander and picks a new
         // wander direction.
         switchTimer += Time.deltaTime; 

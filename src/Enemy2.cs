@@ -82,6 +82,8 @@ public class Enemy2 : MonoBehaviour, IMove
     void Update()
     {
 
+        // A dead enemy neither moves nor fires through its one-second death delay.
+        if (isDead) return;
         // Every switchInterval seconds the enemy swaps between chase and wander and picks a new
         // wander direction.
         switchTimer += Time.deltaTime;

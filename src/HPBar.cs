@@ -87,6 +87,7 @@ public class HPBar : MonoBehaviour
         }
         if (Slider != null)
         {
+            Slider.maxValue = maxhp;
             Slider.value = currenthp;
         }
     }

@@ -18,10 +18,10 @@ public class Scene3 : MonoBehaviour
     }
     void Update()
     {
-        if (Input.GetMouseButtonDown(0))
+        // The shown panel marks a change already begun, so later clicks start no second load.
+        if (Input.GetMouseButtonDown(0) && !PanelFadedBlack.activeSelf)
         {
             PanelFadedBlack.SetActive(true);
-            // Each click starts another coroutine, so several clicks queue several scene loads.
             StartCoroutine(changescene());
         }
     }
