@@ -29,18 +29,18 @@ public class Bullet : MonoBehaviour
             Destroy(gameObject);
             return;
         }
-        Enemy2 enemy1 = other.GetComponent<Enemy2>();
-        if (enemy1 != null)
+        Enemy2 enemy2 = other.GetComponent<Enemy2>();
+        if (enemy2 != null)
         {
-            enemy1.TakeDamage(10);
+            enemy2.TakeDamage(10);
             Destroy(gameObject);
             return;
         }
        
-        Boss st = other.GetComponent<Boss>();
-        if (st !=null)
+        Boss boss = other.GetComponent<Boss>();
+        if (boss !=null)
         {
-            st.TakeDamage(50);
+            boss.TakeDamage(50);
             Destroy(gameObject);
             return;
         }

@@ -95,7 +95,7 @@ public class Enemy1 : MonoBehaviour
     public void MoveEnemy(Vector2 velocity)
     {
         RB.linearVelocity = velocity;
-        CheckForLeftRightFacin(velocity);
+        CheckForLeftRightFacing(velocity);
     }
        
     void Update()
@@ -144,7 +144,7 @@ public class Enemy1 : MonoBehaviour
         }
 
         // Facing flips the sprite with flipX, which is separate from the Y rotation used by
-        // CheckForLeftRightFacin.
+        // CheckForLeftRightFacing.
         if (player != null)
         {
             if (player.position.x > transform.position.x && !IsFacingRight)
@@ -226,7 +226,7 @@ public class Enemy1 : MonoBehaviour
     /// Turns the enemy with a Y rotation of 180 or 0 only when the sign of velocity.x disagrees
     /// with the current facing.
     /// </summary>
-    public void CheckForLeftRightFacin(Vector2 velocity)
+    public void CheckForLeftRightFacing(Vector2 velocity)
     {
         if (IsFacingRight && velocity.x < 0f)
         {

@@ -11,13 +11,13 @@ public class HPBar : MonoBehaviour
     public float maxhp;
     public float currenthp;
     public float hithp;
-    Oxygen ot;
+    Oxygen oxygen;
     public float hcd = 2f;
     // Start is called once before the first execution of Update after the MonoBehaviour is created
     void Start()
     {
         // An Oxygen component must be on the same object, or the Update check throws.
-        ot = GetComponent<Oxygen>();
+        oxygen = GetComponent<Oxygen>();
         // Saved max HP, default 100, raised by 10 per shop purchase.
         maxhp = PlayerPrefs.GetInt("PlayerMaxHP", 100);
         currenthp = maxhp;
@@ -36,7 +36,7 @@ public class HPBar : MonoBehaviour
     {
         // The cooldown counts down in scaled time, so pausing stops it.
         hcd-= Time.deltaTime;
-        if(ot.currentoxygen <= 0 && hcd <= 0)
+        if(oxygen.currentoxygen <= 0 && hcd <= 0)
         {
             // With oxygen empty, health drops 10 every 1.5 seconds; 100 HP lasts about 15 seconds.
             currenthp -= 10;
