@@ -99,10 +99,7 @@ public class Boss : MonoBehaviour
 
         // There is an even chance of either prefab.
         GameObject enemyPrefab = (Random.value < 0.5f) ? enemyType1 : enemyType2;
-        GameObject newEnemy = Instantiate(enemyPrefab, spawnPoint.position, Quaternion.identity);
+        Instantiate(enemyPrefab, spawnPoint.position, Quaternion.identity);
         currentEnemies++;
-
-        Enemy1 enemy1 = newEnemy.GetComponent<Enemy1>();
-        Enemy2 enemy2 = newEnemy.GetComponent<Enemy2>();
     }
 }

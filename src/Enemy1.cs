@@ -175,7 +175,6 @@ public class Enemy1 : MonoBehaviour
     {
         if (player != null)
         {
-            Vector2 directionToPlayer = (player.position - transform.position).normalized;
             // Moves at most speed × deltaTime per frame; at speed 2 and 60 fps that is about 0.033
             // units.
             transform.position = Vector2.MoveTowards(transform.position, player.position, speed * Time.deltaTime);

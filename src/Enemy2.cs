@@ -173,7 +173,6 @@ public class Enemy2 : MonoBehaviour, IMove
     {
         if (player != null)
         {
-            Vector2 directionToPlayer = (player.position - transform.position).normalized;
             transform.position = Vector2.MoveTowards(transform.position, player.position, speed * Time.deltaTime);
         }
     }

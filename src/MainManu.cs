@@ -53,8 +53,6 @@ public class MainManu : MonoBehaviour
         {
             CoinKeeper.CoinRemaining -= 50;
 
-            Oxygen airMeter = GetComponent<Oxygen>();
-
 
             // The default of 120 must match the default read in Oxygen.Start, or the first
             // purchase jumps from a different base.
@@ -72,8 +70,6 @@ public class MainManu : MonoBehaviour
         if (CoinKeeper.CoinRemaining >= 50)
         {
             CoinKeeper.CoinRemaining -= 50;
-
-            HPBar healthbar = GetComponent<HPBar>();
 
             // The default of 100 must match the default read in HPBar.Start.
             int currentHealth = PlayerPrefs.GetInt("PlayerMaxHP", 100);
